@@ -1,0 +1,78 @@
+using UnityEngine;
+
+/// <summary>
+/// Flies to its target and kills it on arrival.
+/// </summary>
+public class Projectile : MonoBehaviour
+{
+    private GameObject target;
+    public GameObject explosion;
+
+    public bool isBallista;
+    public GameObject ballistaExplosion;
+    public float projectileSpeed = 40.0f;
+
+    public bool temp;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        float step = projectileSpeed * Time.deltaTime;
+        // Aims 3 units above the target's origin.
+        Vector3 targetPos = new Vector3(0, 3, 0);
+        // MoveTowards never overshoots, so the projectile closes to within 0.5 units.
+        if (Vector3.Distance(transform.position, target.transform.position + targetPos) > 0.5f)
+        {
+            transform.position = Vector3.MoveTowards(transform.position, target.transform.position + targetPos, step);
+            if (!isBallista)
+            {
+                Vector3 rotationPos = new Vector3(10, 10, 10);
+                transform.Rotate(rotationPos, 10);
+            }
+        }
+        else
+        {
+            // temp stops the kill from repeating before Destroy takes effect at the end of the
+            // frame.
+            if (!temp)
+            {
+                // An enemy at its goal stops draining health once it dies.
+                if (target.GetComponent<Enemy_Script>().atGoal)
+                {
+                    Camera.main.GetComponent<PlayerController>().RemoveAttacker();
+                }
+                target.GetComponent<Enemy_Script>().Kill();
+                if (isBallista)
+                {
+                    // Clears the Shoot flag that Enemy_Script set when the ballista fired.
+                    GameObject.FindWithTag("Ballista").GetComponent<Animator>().SetBool("Shoot", false);
+                    GameObject boom = (GameObject)Instantiate(ballistaExplosion,
+                            target.transform.position,
+                            target.transform.rotation);
+
+                    
+                }
+                else
+                {
+                    Vector3 boomHIGH = new Vector3(0, 4.5f, 0);
+                    GameObject boom = (GameObject)Instantiate(explosion,
+                            target.transform.position + boomHIGH,
+                            target.transform.rotation);
+
+                }
+                temp = true;
+                Destroy(gameObject);
+            }
+        }
+    }
+
+    public void SetTarget(GameObject enemy)
+    {
+        target = enemy;
+    }
+}
