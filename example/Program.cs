@@ -40,29 +40,30 @@ public static class Host
         while ((line = Console.ReadLine()) != null)
         {
             string[] words = line.Trim().Split(' ', 2);
+            string command = words[0];
             string argument = words.Length > 1 ? words[1] : "";
             ScoreScreen screen = GameScene.scoreScreen;
-            if (words[0] == "wait" && float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+            if (command == "wait" && float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
             {
                 Wait(seconds);
             }
-            else if (words[0] == "key" && argument != "")
+            else if (command == "key" && argument != "")
             {
                 Input.Press(argument);
                 Engine.Frame(FrameTime);
             }
-            else if (words[0] == "click" && int.TryParse(argument, out int number) && number >= 0 && number < listed.Count)
+            else if (command == "click" && int.TryParse(argument, out int number) && number >= 0 && number < listed.Count)
             {
                 listed[number].gameObject.SendMessage("OnMouseDown");
             }
-            else if (words[0] == "name")
+            else if (command == "name")
             {
                 screen.playerName.text = argument;
             }
-            else if (line == "submit" || line == "again" || line == "exit")
+            else if (command == "submit" || command == "again" || command == "exit")
             {
-                (line == "submit" ? screen.submit : line == "again" ? screen.playAgain : screen.exit).onClick.Invoke();
-                if (line == "exit")
+                (command == "submit" ? screen.submit : command == "again" ? screen.playAgain : screen.exit).onClick.Invoke();
+                if (command == "exit")
                 {
                     return;
                 }
