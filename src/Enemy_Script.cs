@@ -86,27 +86,27 @@ public class Enemy_Script : MonoBehaviour
                 Vector3 pos1 = new Vector3(0, 4.5f, 0);
                 if (randomEffect == 0)
                 {
-                    GameObject proj = (GameObject)Instantiate(effects[0], transform.position + pos1, transform.rotation);
+                    GameObject proj = Instantiate(effects[0], transform.position + pos1, transform.rotation);
                 }
 
                 if (randomEffect == 1)
                 {
-                    GameObject proj = (GameObject)Instantiate(effects[1], transform.position + pos1, transform.rotation);
+                    GameObject proj = Instantiate(effects[1], transform.position + pos1, transform.rotation);
                 }
 
                 if (randomEffect == 2)
                 {
-                    GameObject proj = (GameObject)Instantiate(effects[2], transform.position + pos1, transform.rotation);
+                    GameObject proj = Instantiate(effects[2], transform.position + pos1, transform.rotation);
                 }
 
                 if (randomEffect == 3)
                 {
-                    GameObject proj = (GameObject)Instantiate(effects[3], transform.position + pos1, transform.rotation);
+                    GameObject proj = Instantiate(effects[3], transform.position + pos1, transform.rotation);
                 }
 
                 if (randomEffect == 4)
                 {
-                    GameObject proj = (GameObject)Instantiate(effects[4], transform.position + pos1, transform.rotation);
+                    GameObject proj = Instantiate(effects[4], transform.position + pos1, transform.rotation);
                 }
             }
         }
@@ -125,7 +125,7 @@ public class Enemy_Script : MonoBehaviour
                 int rand = Random.Range(0, 4);
                 if (rand == 0)
                 {
-                    GameObject proj = (GameObject)Instantiate(projectile,
+                    GameObject proj = Instantiate(projectile,
               hero.position,
               hero.rotation);
 
@@ -135,7 +135,7 @@ public class Enemy_Script : MonoBehaviour
 
                 if (rand == 1)
                 {
-                    GameObject proj = (GameObject)Instantiate(projectile1,
+                    GameObject proj = Instantiate(projectile1,
               hero.position,
               hero.rotation);
 
@@ -145,7 +145,7 @@ public class Enemy_Script : MonoBehaviour
 
                 if (rand == 2)
                 {
-                    GameObject proj = (GameObject)Instantiate(projectile2,
+                    GameObject proj = Instantiate(projectile2,
               hero.position,
               hero.rotation);
 
@@ -155,7 +155,7 @@ public class Enemy_Script : MonoBehaviour
 
                 if (rand == 3)
                 {
-                    GameObject proj = (GameObject)Instantiate(projectile3,
+                    GameObject proj = Instantiate(projectile3,
               hero.position,
               hero.rotation);
 
@@ -171,7 +171,7 @@ public class Enemy_Script : MonoBehaviour
                 ballista.gameObject.transform.LookAt(gameObject.transform);
                 ballista.GetComponent<Animator>().SetBool("Shoot", true);
                 Vector3 pos = new Vector3(0, 3, 0);
-                GameObject proj = (GameObject)Instantiate(ballistaProjectile,
+                GameObject proj = Instantiate(ballistaProjectile,
                    ballista.position + pos,
                    ballista.rotation);
 
@@ -190,7 +190,7 @@ public class Enemy_Script : MonoBehaviour
                         // arrow but is still flagged below.
                         if (gameObject.GetInstanceID() != shotEnemies[i].gameObject.GetInstanceID())
                         {
-                            GameObject proj1 = (GameObject)Instantiate(projectile,
+                            GameObject proj1 = Instantiate(projectile,
                                 ballista.position,
                                 ballista.rotation);
                             // An invisible arrow kills each nearby enemy through Projectile, so

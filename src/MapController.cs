@@ -30,7 +30,7 @@ public class MapController : MonoBehaviour
             // SpawnPoints needs at least 7 entries and Goal at least 4.
             int randSpawn = Random.Range(0, 7);
             int randGoal = Random.Range(0, 4);
-            GameObject enemy = (GameObject)Instantiate(Enemy,
+            GameObject enemy = Instantiate(Enemy,
                     SpawnPoints[randSpawn].position,
                     SpawnPoints[randSpawn].rotation);
             Enemy_Script enemyLogic = enemy.GetComponent<Enemy_Script>();

@@ -38,7 +38,7 @@ public class PrinceAnimScript : MonoBehaviour
             animator.SetBool("Guitar", false);
             // The int overload of Random.Range excludes the maximum, so rand is 1 or 2, giving an
             // even split between the two deaths.
-            int rand = (int)Random.Range(1, 3);
+            int rand = Random.Range(1, 3);
             if (rand == 1)
             {
                 animator.SetBool("Death", true);

@@ -18,9 +18,9 @@ namespace UnityEngine
 
         // Copies a GameObject with every component. Fields of the copy's components that named the
         // original object or one of its components name the copy's own; the rest stay as they are.
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject source = (GameObject)original;
+            GameObject source = (GameObject)(Object)original;
             GameObject copy = new GameObject();
             copy.tag = source.tag;
             copy.transform.position = position;
@@ -50,7 +50,7 @@ namespace UnityEngine
                     }
                 }
             }
-            return copy;
+            return (T)(Object)copy;
         }
 
         // The object leaves the scene at the end of the frame.
