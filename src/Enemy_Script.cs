@@ -61,7 +61,6 @@ public class Enemy_Script : MonoBehaviour
         }
         else if(!dead)
         {
-            float step = movementSpeed * Time.deltaTime;
             // Within 10 units of the goal the enemy counts as arrived and is no longer steered.
             if (Vector3.Distance(transform.position, targetDestination.transform.position) > 10 && !atGoal && targetDestination != null)
             {
@@ -86,27 +85,27 @@ public class Enemy_Script : MonoBehaviour
                 Vector3 pos1 = new Vector3(0, 4.5f, 0);
                 if (randomEffect == 0)
                 {
-                    GameObject proj = Instantiate(effects[0], transform.position + pos1, transform.rotation);
+                    Instantiate(effects[0], transform.position + pos1, transform.rotation);
                 }
 
                 if (randomEffect == 1)
                 {
-                    GameObject proj = Instantiate(effects[1], transform.position + pos1, transform.rotation);
+                    Instantiate(effects[1], transform.position + pos1, transform.rotation);
                 }
 
                 if (randomEffect == 2)
                 {
-                    GameObject proj = Instantiate(effects[2], transform.position + pos1, transform.rotation);
+                    Instantiate(effects[2], transform.position + pos1, transform.rotation);
                 }
 
                 if (randomEffect == 3)
                 {
-                    GameObject proj = Instantiate(effects[3], transform.position + pos1, transform.rotation);
+                    Instantiate(effects[3], transform.position + pos1, transform.rotation);
                 }
 
                 if (randomEffect == 4)
                 {
-                    GameObject proj = Instantiate(effects[4], transform.position + pos1, transform.rotation);
+                    Instantiate(effects[4], transform.position + pos1, transform.rotation);
                 }
             }
         }

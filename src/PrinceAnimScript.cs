@@ -6,7 +6,6 @@ using UnityEngine;
 public class PrinceAnimScript : MonoBehaviour
 {
     public Animator animator;
-    private float BasicTime;
 
     // Start is called before the first frame update
     void Start()

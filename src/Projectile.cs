@@ -51,7 +51,7 @@ public class Projectile : MonoBehaviour
                 {
                     // Clears the Shoot flag that Enemy_Script set when the ballista fired.
                     GameObject.FindWithTag("Ballista").GetComponent<Animator>().SetBool("Shoot", false);
-                    GameObject boom = Instantiate(ballistaExplosion,
+                    Instantiate(ballistaExplosion,
                             target.transform.position,
                             target.transform.rotation);
 
@@ -60,7 +60,7 @@ public class Projectile : MonoBehaviour
                 else
                 {
                     Vector3 boomHIGH = new Vector3(0, 4.5f, 0);
-                    GameObject boom = Instantiate(explosion,
+                    Instantiate(explosion,
                             target.transform.position + boomHIGH,
                             target.transform.rotation);
 

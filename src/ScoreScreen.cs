@@ -33,29 +33,22 @@ public class SaveLoad : MonoBehaviour
     public static HighScore LoadData(int id)
     {
         // Keys that were never set return the PlayerPrefs defaults.
-        HighScore hs = new HighScore()
+        return new HighScore()
         {
             playerName = PlayerPrefs.GetString("player_name" + id),
             highScore = PlayerPrefs.GetInt("player_score" + id)
         };
-        return hs;
     }
 
     public static void UpdateSavedAmount()
     {
-        SavedInt si = new SavedInt();
-        si.amount = PlayerPrefs.GetInt("saved_amount");
-        PlayerPrefs.SetInt("saved_amount", si.amount + 1);
+        PlayerPrefs.SetInt("saved_amount", PlayerPrefs.GetInt("saved_amount") + 1);
         PlayerPrefs.Save();
     }
 
     public static int GetSavedAmount()
     {
-        SavedInt si = new SavedInt()
-        {
-            amount = PlayerPrefs.GetInt("saved_amount", 0)
-        };
-        return si.amount;
+        return PlayerPrefs.GetInt("saved_amount", 0);
     }
 }
 
@@ -93,7 +86,7 @@ public class ScoreScreen : MonoBehaviour
         int.TryParse(Camera.main.GetComponent<PlayerController>().finalScore.text, out convertedScore);
         // Saves under the current count before incrementing it. Reversing the order would skip
         // slot 0 and overwrite nothing later.
-        SaveLoad.SaveData(SaveLoad.GetSavedAmount(), playerName.text.ToString(), convertedScore);
+        SaveLoad.SaveData(SaveLoad.GetSavedAmount(), playerName.text, convertedScore);
         SaveLoad.UpdateSavedAmount();
     }
 
