@@ -62,7 +62,7 @@ public class Enemy_Script : MonoBehaviour
         else if(!dead)
         {
             // Within 10 units of the goal the enemy counts as arrived and is no longer steered.
-            if (Vector3.Distance(transform.position, targetDestination.transform.position) > 10 && !atGoal && targetDestination != null)
+            if (Vector3.Distance(transform.position, targetDestination.position) > 10 && !atGoal && targetDestination != null)
             {
                 agent.SetDestination(targetDestination.position);
             }
@@ -118,8 +118,8 @@ public class Enemy_Script : MonoBehaviour
         {
             if (Camera.main.GetComponent<PlayerController>().GetAttackEffect() == 1)
             {
-                hero.gameObject.transform.LookAt(gameObject.transform);
-                hero.gameObject.GetComponent<PrincessAnimScript>().SetState(2);
+                hero.LookAt(transform);
+                hero.GetComponent<PrincessAnimScript>().SetState(2);
                 // Gives 0..3, one of the four arrow prefabs.
                 int rand = Random.Range(0, 4);
                 if (rand == 0)
@@ -166,8 +166,8 @@ public class Enemy_Script : MonoBehaviour
 
             if (Camera.main.GetComponent<PlayerController>().GetAttackEffect() == 2)
             {
-                hero.gameObject.GetComponent<PrincessAnimScript>().SetState(3);
-                ballista.gameObject.transform.LookAt(gameObject.transform);
+                hero.GetComponent<PrincessAnimScript>().SetState(3);
+                ballista.LookAt(transform);
                 ballista.GetComponent<Animator>().SetBool("Shoot", true);
                 Vector3 pos = new Vector3(0, 3, 0);
                 GameObject proj = Instantiate(ballistaProjectile,
@@ -194,7 +194,7 @@ public class Enemy_Script : MonoBehaviour
                                 ballista.rotation);
                             // An invisible arrow kills each nearby enemy through Projectile, so
                             // score and the attacker count update as for a direct hit.
-                            proj1.gameObject.GetComponent<Renderer>().enabled = false;
+                            proj1.GetComponent<Renderer>().enabled = false;
 
                             Projectile projectileLogic1 = proj1.GetComponent<Projectile>();
                             projectileLogic1.SetTarget(shotEnemies[i].gameObject);

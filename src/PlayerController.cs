@@ -38,7 +38,7 @@ public class PlayerController : MonoBehaviour
         healthText.text = health.ToString();
         scoreText.text = score.ToString();
         
-        scoreScreen.gameObject.SetActive(false);
+        scoreScreen.SetActive(false);
     }
 
     // Update is called once per frame
@@ -89,11 +89,11 @@ public class PlayerController : MonoBehaviour
         {
             lost = true;
             player.GetComponent<PrincessAnimScript>().SetState(4);
-            hud.gameObject.SetActive(false);
+            hud.SetActive(false);
             // ScoreScreen.Submit parses this text back into an integer, so it must hold only the
             // number.
             finalScore.text = score.ToString();
-            scoreScreen.gameObject.SetActive(true);
+            scoreScreen.SetActive(true);
             scoreScreen.GetComponent<ScoreScreen>().LoadScore();
         }
     }
