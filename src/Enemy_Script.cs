@@ -82,30 +82,30 @@ public class Enemy_Script : MonoBehaviour
             if (atGoal && effectTimer > 6.0f && !dead)
             {
                 effectTimer = 0;
-                Vector3 pos1 = new Vector3(0, 4.5f, 0);
+                Vector3 effectOffset = new Vector3(0, 4.5f, 0);
                 if (randomEffect == 0)
                 {
-                    Instantiate(effects[0], transform.position + pos1, transform.rotation);
+                    Instantiate(effects[0], transform.position + effectOffset, transform.rotation);
                 }
 
                 if (randomEffect == 1)
                 {
-                    Instantiate(effects[1], transform.position + pos1, transform.rotation);
+                    Instantiate(effects[1], transform.position + effectOffset, transform.rotation);
                 }
 
                 if (randomEffect == 2)
                 {
-                    Instantiate(effects[2], transform.position + pos1, transform.rotation);
+                    Instantiate(effects[2], transform.position + effectOffset, transform.rotation);
                 }
 
                 if (randomEffect == 3)
                 {
-                    Instantiate(effects[3], transform.position + pos1, transform.rotation);
+                    Instantiate(effects[3], transform.position + effectOffset, transform.rotation);
                 }
 
                 if (randomEffect == 4)
                 {
-                    Instantiate(effects[4], transform.position + pos1, transform.rotation);
+                    Instantiate(effects[4], transform.position + effectOffset, transform.rotation);
                 }
             }
         }
@@ -169,9 +169,9 @@ public class Enemy_Script : MonoBehaviour
                 hero.GetComponent<PrincessAnimScript>().SetState(3);
                 ballista.LookAt(transform);
                 ballista.GetComponent<Animator>().SetBool("Shoot", true);
-                Vector3 pos = new Vector3(0, 3, 0);
+                Vector3 boltOffset = new Vector3(0, 3, 0);
                 GameObject proj = Instantiate(ballistaProjectile,
-                   ballista.position + pos,
+                   ballista.position + boltOffset,
                    ballista.rotation);
 
                 Projectile projectileLogic = proj.GetComponent<Projectile>();

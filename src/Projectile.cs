@@ -12,7 +12,7 @@ public class Projectile : MonoBehaviour
     public GameObject ballistaExplosion;
     public float projectileSpeed = 40.0f;
 
-    public bool temp;
+    public bool hasHit;
     // Start is called before the first frame update
     void Start()
     {
@@ -24,22 +24,22 @@ public class Projectile : MonoBehaviour
     {
         float step = projectileSpeed * Time.deltaTime;
         // Aims 3 units above the target's origin.
-        Vector3 targetPos = new Vector3(0, 3, 0);
+        Vector3 targetOffset = new Vector3(0, 3, 0);
         // MoveTowards never overshoots, so the projectile closes to within 0.5 units.
-        if (Vector3.Distance(transform.position, target.transform.position + targetPos) > 0.5f)
+        if (Vector3.Distance(transform.position, target.transform.position + targetOffset) > 0.5f)
         {
-            transform.position = Vector3.MoveTowards(transform.position, target.transform.position + targetPos, step);
+            transform.position = Vector3.MoveTowards(transform.position, target.transform.position + targetOffset, step);
             if (!isBallista)
             {
-                Vector3 rotationPos = new Vector3(10, 10, 10);
-                transform.Rotate(rotationPos, 10);
+                Vector3 rotationAxis = new Vector3(10, 10, 10);
+                transform.Rotate(rotationAxis, 10);
             }
         }
         else
         {
-            // temp stops the kill from repeating before Destroy takes effect at the end of the
+            // hasHit stops the kill from repeating before Destroy takes effect at the end of the
             // frame.
-            if (!temp)
+            if (!hasHit)
             {
                 // An enemy at its goal stops draining health once it dies.
                 if (target.GetComponent<Enemy_Script>().atGoal)
@@ -59,13 +59,13 @@ public class Projectile : MonoBehaviour
                 }
                 else
                 {
-                    Vector3 boomHIGH = new Vector3(0, 4.5f, 0);
+                    Vector3 explosionOffset = new Vector3(0, 4.5f, 0);
                     Instantiate(explosion,
-                            target.transform.position + boomHIGH,
+                            target.transform.position + explosionOffset,
                             target.transform.rotation);
 
                 }
-                temp = true;
+                hasHit = true;
                 Destroy(gameObject);
             }
         }
