@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
-using Random = UnityEngine.Random;
 
 
 public class PlayerController : MonoBehaviour
@@ -74,8 +72,7 @@ public class PlayerController : MonoBehaviour
         {
             time--;
             // A negative attacker count is skipped, so health never rises here.
-            if (enemyAttacking < 0) { }
-            else
+            if (enemyAttacking >= 0)
             {
                 health -= enemyAttacking;
                 SetHealthText();
@@ -131,4 +128,4 @@ public class PlayerController : MonoBehaviour
     void OnMouseDown()
     {
     }
-    }
+}
